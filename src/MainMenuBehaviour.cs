@@ -61,6 +61,7 @@ public class MainMenuBehaviour : MonoBehaviour
     {
         if (Input.GetKeyUp(KeyCode.Escape))
         {
+            OnExitButtonClicked();
         }
     }
 
@@ -178,7 +179,9 @@ public class MainMenuBehaviour : MonoBehaviour
 
     public void OnMissionSelectClicked()
     {
-
+        levelIndex = int.Parse(UIButton.current.name);
+        if (levelIndex <= GlobalInfo.MainGameInfo.maxLevelIndex)
+            GlobalInfo.MainGameInfo.currentMission = levelIndex;
     }
     public void OnMissionStartPressed()
     {

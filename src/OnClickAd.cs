@@ -39,14 +39,14 @@ public class OnClickAd : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-
+        OnClick();
     }
 
     void UpdateBanner()
     {
         if (adType == AdType.ShowBanner)
         {
-            if (PlayerPrefs.GetString("NoAds") != "true")
+            if (PlayerPrefs.GetString("RemoveAds") != "true")
                 ConsoliAds.Instance.showAdmobBanner();
             print("Show Banner Ad");
         }
@@ -59,7 +59,7 @@ public class OnClickAd : MonoBehaviour, IPointerClickHandler
 
     void ShowAd()
     {
-        if (PlayerPrefs.GetString("NoAds") != "true")
+        if (PlayerPrefs.GetString("RemoveAds") != "true")
             ConsoliAds.Instance.ShowAd((int)adType);
         print("Show Ad : " + adType.ToString());
     }
