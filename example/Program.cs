@@ -70,6 +70,11 @@ void Click(string handler, string button)
         return;
     }
     UIButton.current = Host.sceneObjects.FirstOrDefault(o => o.name == button)?.GetComponent<UIButton>();
+    if (button != null && UIButton.current == null)
+    {
+        Console.WriteLine($"no button {button} in scene {Host.scene}");
+        return;
+    }
     method.Invoke(behaviour, null);
     Host.Frame(frame);
 }
