@@ -6,8 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Engine state is static: each test starts with no prefs, no ad requests and time running, and
-/// builds its scenes through the example's own scene code.
+/// Engine state is static: each test starts in an empty scene with no prefs, no ad requests and
+/// time running, and builds its scenes through the example's own scene code.
 /// </summary>
 public abstract class Play
 {
@@ -17,6 +17,8 @@ public abstract class Play
         ConsoliAds.Instance.requests.Clear();
         Time.timeScale = 1;
         Scenes.Register();
+        Host.Register(0, () => { });
+        Host.Load(0);
     }
 
     protected static void Wait(float seconds)
