@@ -11,6 +11,8 @@ public class GameManager : MonoBehaviour
 	private float levelFailCheckTimer;
 	private bool missionSuccess;
 	private int level_Enemy_Count;
+	private float missionTime;
+	private IEnumerator pauseDelay;
 	
 	private bool briefingFlag; //para saber cuando se pasa directo
 
@@ -195,6 +197,8 @@ public class GameManager : MonoBehaviour
 			}
 		}
 
+		missionTime = MainGameInfo.gameTime;
+
 		// Keeps Update idle until the briefing ends or is skipped.
 		MainGameInfo.pauseFlag = true;
 		StartCoroutine(MissionBriefing());
@@ -305,7 +309,7 @@ public class GameManager : MonoBehaviour
 		// Health runs from 0 to 100, and the slider from 0 to 1.
 		healthSlider.value = MainGameInfo.health/100.0f;
 		
-		fillAmount.fillAmount -= Time.deltaTime/MainGameInfo.gameTime;
+		fillAmount.fillAmount -= Time.deltaTime/missionTime;
 	}
 	
 	private void OnTriggerEnter(Collider col)
@@ -644,7 +648,8 @@ public class GameManager : MonoBehaviour
 		}
 		
 		// Time is frozen after half a second so the fade-in tweens can run.
-		StartCoroutine(ActionDelay(0.5f));
+		pauseDelay = ActionDelay(0.5f);
+		StartCoroutine(pauseDelay);
 	}
 	
 	private IEnumerator ActionDelay(float val)
@@ -655,7 +660,9 @@ public class GameManager : MonoBehaviour
 	
 	public void OnResumeButtonPressed()
 	{
-		// Time is restored first. Otherwise ReverseActionDelay's scaled wait would never finish.
+		// Time is restored first, and a freeze still pending is stopped. Otherwise ReverseActionDelay's
+		// scaled wait would never finish.
+		StopCoroutine(pauseDelay);
 		Time.timeScale = 1.0f;
 		
 		mainUIPanel.SetActive(true);

@@ -88,12 +88,11 @@ public class GameTests : Play
     public void HudShowsBulletsEnemiesWholeSecondsAndHealthAndTurnsADrag()
     {
         var game = Playing(7);
-        float fill = game.fillAmount.fillAmount;
         MainGameInfo.health = 40;
         Wait(0.9f);
         Assert.Equal(("1", "1", "58"), (game.bulletNumber.text, game.enemyNumber.text, game.gameTime.text));
         Assert.Equal(0.4f, game.healthSlider.value, 3);
-        Assert.True(game.fillAmount.fillAmount < fill);
+        Assert.Equal(1 - 1.5f / 60, game.fillAmount.fillAmount, 4);
         Host.Drag(20, -100);
         Host.Frame(0.02f);
         Assert.Equal(0.8f, MainGameInfo.scr_horSpeed, 3);
@@ -101,6 +100,7 @@ public class GameTests : Play
         MainGameInfo.gameTime = 0.01f;
         Host.Frame(0.02f);
         Assert.Equal("0", game.gameTime.text);
+        Assert.Equal(1 - 1.54f / 60, game.fillAmount.fillAmount, 4);
     }
 
     [Fact]
