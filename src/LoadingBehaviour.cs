@@ -8,7 +8,7 @@ public class LoadingBehaviour : MonoBehaviour
 	public UITexture fill;
 
 	private AsyncOperation operation;
-	private bool bFlag;
+	private bool loadingStarted;
 	
 	private IEnumerator Start()
 	{
@@ -21,7 +21,7 @@ public class LoadingBehaviour : MonoBehaviour
 
 		yield return new WaitForSeconds(1.0f);
 		
-		bFlag = true;
+		loadingStarted = true;
 		
 		operation = Application.LoadLevelAsync(3);
 
@@ -36,7 +36,7 @@ public class LoadingBehaviour : MonoBehaviour
 		// Grows by elapsed time, not load progress.
 		fill.fillAmount += Time.deltaTime;
 		
-		if(!bFlag)
+		if(!loadingStarted)
 		{
 			return ;
 		}
