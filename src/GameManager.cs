@@ -14,7 +14,7 @@ public class GameManager : MonoBehaviour
 	private float missionTime;
 	private IEnumerator pauseDelay;
 	
-	private bool briefingFlag; //para saber cuando se pasa directo
+	private bool briefingSkipped; //para saber cuando se pasa directo
 
 	private bool finalMission;
 	
@@ -237,7 +237,7 @@ public class GameManager : MonoBehaviour
 		}
 		
 		// Set by OnSkip, so the setup below is not done twice.
-		if(!briefingFlag)
+		if(!briefingSkipped)
 		{
 			cameraBezier[MainGameInfo.currentMission].SetActive (false);
 			missionBriefingPanels[MainGameInfo.currentMission].SetActive (false);
@@ -652,9 +652,9 @@ public class GameManager : MonoBehaviour
 		StartCoroutine(pauseDelay);
 	}
 	
-	private IEnumerator ActionDelay(float val)
+	private IEnumerator ActionDelay(float delay)
 	{
-		yield return new WaitForSeconds(val);
+		yield return new WaitForSeconds(delay);
 		Time.timeScale = 0.0f;
 	}
 	
@@ -677,9 +677,9 @@ public class GameManager : MonoBehaviour
 		StartCoroutine(ReverseActionDelay(1.0f));
 	}
 	
-	private IEnumerator ReverseActionDelay(float val)
+	private IEnumerator ReverseActionDelay(float delay)
 	{
-		yield return new WaitForSeconds(val);
+		yield return new WaitForSeconds(delay);
 		backgroundPanel.SetActive(false);
 		pausePanel.SetActive(false);
 	}
@@ -782,7 +782,7 @@ public class GameManager : MonoBehaviour
 		
 		
 		// Tells MissionBriefing not to redo this setup when its wait ends.
-		briefingFlag = true;
+		briefingSkipped = true;
 		cameraBezier[MainGameInfo.currentMission].SetActive (false);
 		missionBriefingPanels[MainGameInfo.currentMission].SetActive (false);
 		
